@@ -903,6 +903,11 @@ namespace HIMEdemo
             // Writes Reg with its byte order reversed into Reg_Result.
             return HI_REGCHANGEENDIAN(ref Reg, ref Reg_Result);
         }
+        /* This function clears the content of a register; the register stays allocated. */
+        public static int hi_RegClear(int Reg)
+        {
+            return HI_REGCLEAR(ref Reg);
+        }
         /* This function is used to compare register contents. */
         public static int hi_RegCompare(int Reg1, int Reg2)
         {
