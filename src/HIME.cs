@@ -644,7 +644,8 @@ namespace HIMEdemo
         /* This function is used to perform an addition. Let D = Reg1 + Reg2, then it returns the value of D in Reg_Result witout changing Reg2 and Reg1. */
         public static int hi_Add(int Reg1, int Reg2, int Reg_Result)
         {
-            // All wrappers below take their arguments by value and pass local copies by ref.
+            // All wrappers below take their arguments by value (but for the signs of
+            // hi_ExtEuclidAlgo) and pass local copies by ref.
             // Anything the native side writes back into those ints is lost when the wrapper
             // returns. Results travel only through the target registers and the returned int.
             return HI_ADD(ref Reg1, ref Reg2, ref Reg_Result);
@@ -668,10 +669,10 @@ namespace HIMEdemo
             return HI_DIVBY2(ref Reg, ref Reg_Quot, ref Reg_Rem);
         }
         /* This function is used to perform the extended euclidic algorithm. It returns for the equation a*x + b*y = GCD(a,b)   GCD(a,b) in Reg_GCD, x in Reg_x, y in Reg_y, Sign_x (0 is positive/ 1 negative) and Sign_y (0 is positive/ 1 negative) */
-        public static int hi_ExtEuclidAlgo(int Reg_A, int Reg_B, int ForcePositiveResults, int Reg_GCD, int Reg_x, int Reg_y, int Sign_x, int Sign_y)
+        public static int hi_ExtEuclidAlgo(int Reg_A, int Reg_B, int ForcePositiveResults, int Reg_GCD, int Reg_x, int Reg_y, ref int Sign_x, ref int Sign_y)
         {
-            // Sign_x and Sign_y are passed as plain ints, so the signs the native side writes into
-            // them are not visible to the caller. Only Reg_GCD, Reg_x and Reg_y keep results.
+            // Sign_x and Sign_y are passed by ref, so the signs the native side writes into them
+            // reach the caller. Reg_GCD, Reg_x and Reg_y keep the magnitudes.
             return HI_EXTEUCLIDALGO(ref Reg_A, ref Reg_B, ref ForcePositiveResults, ref Reg_GCD, ref Reg_x, ref Reg_y, ref Sign_x, ref Sign_y);
         }
         /* This function is used to perform the greatest comman devisor operation. x = GCD(Reg1, Reg2) and would be stored in Reg_Result. Reg1 and Reg2 are unchanged. */

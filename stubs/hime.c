@@ -359,3 +359,207 @@ int HI_SETOPTION(int *Option, int *Param)
     return 0;
 }
 int HI_GETOPTION(int *Option, int *Param) { int *p = option(*Option, 0); return p ? *p : 0; }
+
+/* J5 Number theory */
+int HI_GCD(int *Reg1, int *Reg2, int *Reg_Result) { return arith('g', Reg1, Reg2, NULL, Reg_Result, NULL); }
+int HI_MODINV(int *Reg1, int *Reg2, int *Reg_Result) { return arith('m', Reg1, Reg2, NULL, Reg_Result, NULL); }
+int HI_EXTEUCLIDALGO(int *Reg_A, int *Reg_B, int *ForcePositiveResults, int *Reg_GCD, int *Reg_x,
+                     int *Reg_y, int *Sign_x, int *Sign_y)
+{
+    /* v holds the remainders, the x and the y of the last two steps */
+    BIGNUM *a = num(*Reg_A), *b = num(*Reg_B), *q = BN_new(), *t = BN_new(), *v[6];
+    int i, e = 0;
+    if (!a || !b) { BN_free(a), BN_free(b), BN_free(q), BN_free(t); return fail(E_REG); }
+    for (i = 0; i < 6; i++) v[i] = BN_new();
+    BN_copy(v[0], a), BN_copy(v[1], b), BN_one(v[2]), BN_one(v[5]);
+    while (!BN_is_zero(v[1])) {
+        BN_div(q, NULL, v[0], v[1], ctx);
+        for (i = 0; i < 6; i += 2) {
+            BN_mul(t, q, v[i + 1], ctx);
+            BN_sub(v[i], v[i], t);
+            BN_swap(v[i], v[i + 1]);
+        }
+    }
+    if (*ForcePositiveResults && (!BN_nnmod(v[2], v[2], b, ctx) || !BN_nnmod(v[4], v[4], a, ctx))) e = E_ZERO;
+    *Sign_x = BN_is_negative(v[2]), *Sign_y = BN_is_negative(v[4]);
+    BN_set_negative(v[2], 0), BN_set_negative(v[4], 0);
+    if (!e) e = putnum(*Reg_GCD, v[0]);
+    if (!e) e = putnum(*Reg_x, v[2]);
+    if (!e) e = putnum(*Reg_y, v[4]);
+    for (i = 0; i < 6; i++) BN_free(v[i]);
+    BN_free(a), BN_free(b), BN_free(q), BN_free(t);
+    return fail(e);
+}
+
+/* J7 Comparison (and the predicates of J5 and J6): 0 for yes, 1 for no. */
+static int is(int op, int *a, int *b, int bit)
+{
+    BIGNUM *x = num(*a), *y = b ? num(*b) : BN_new(), *g = BN_new();
+    int e;
+    if (!x || !y) e = E_REG;
+    else if (op == '=') e = BN_cmp(x, y) != 0;
+    else if (op == '!') e = BN_cmp(x, y) == 0;
+    else if (op == '<') e = BN_cmp(x, y) >= 0;
+    else if (op == 'o') e = !BN_is_odd(x);
+    else if (op == 'z') e = !BN_is_zero(x);
+    else if (op == 'b') e = bit < 0 ? E_ARG : !BN_is_bit_set(x, bit);
+    else e = !BN_gcd(g, x, y, ctx) || !BN_is_one(g);
+    BN_free(x), BN_free(y), BN_free(g);
+    return fail(e);
+}
+int HI_ISEQUAL(int *Reg1, int *Reg2) { return is('=', Reg1, Reg2, 0); }
+int HI_ISNOTEQUAL(int *Reg1, int *Reg2) { return is('!', Reg1, Reg2, 0); }
+int HI_ISLESS(int *Reg1, int *Reg2) { return is('<', Reg1, Reg2, 0); }
+int HI_ISODD(int *Reg1) { return is('o', Reg1, NULL, 0); }
+int HI_ISZERO(int *Reg1) { return is('z', Reg1, NULL, 0); }
+int HI_ISBITSET(int *Bitnr, int *Reg) { return is('b', Reg, NULL, *Bitnr); }
+int HI_ISRELPRIME(int *Reg1, int *Reg2) { return is('r', Reg1, Reg2, 0); }
+int HI_REGCOMPARE(int *Reg1, int *Reg2)
+{
+    reg_t *a = reg(*Reg1), *b = reg(*Reg2);
+    int n, c;
+    if (!a || !b) return fail(E_REG);
+    n = a->n < b->n ? a->n : b->n;
+    c = n ? memcmp(a->d, b->d, n) : 0;
+    if (!c) c = a->n - b->n;
+    return c == 0 ? 0 : c > 0 ? 1 : 2;
+}
+
+/* J6 Bits: And, Or, Xor and Not byte by byte, aligned at the lowest byte. */
+static int bytewise(int op, int *a, int *b, int *res)
+{
+    reg_t *x = reg(*a), *y = b ? reg(*b) : x;
+    int n, i, e;
+    unsigned char *t, u, v;
+    if (!x || !y) return fail(E_REG);
+    n = x->n > y->n ? x->n : y->n;
+    if (!(t = malloc(n ? n : 1))) return fail(E_MEM);
+    for (i = 1; i <= n; i++) {
+        u = i <= x->n ? x->d[x->n - i] : 0;
+        v = i <= y->n ? y->d[y->n - i] : 0;
+        t[n - i] = op == '&' ? u & v : op == '|' ? u | v : op == '^' ? u ^ v : ~u;
+    }
+    e = put(*res, t, n);
+    free(t);
+    return fail(e);
+}
+int HI_AND(int *Reg1, int *Reg2, int *Reg_Result) { return bytewise('&', Reg1, Reg2, Reg_Result); }
+int HI_OR(int *Reg1, int *Reg2, int *Reg_Result) { return bytewise('|', Reg1, Reg2, Reg_Result); }
+int HI_XOR(int *Reg1, int *Reg2, int *Reg_Result) { return bytewise('^', Reg1, Reg2, Reg_Result); }
+int HI_NOT(int *Reg, int *Reg_Result) { return bytewise('~', Reg, NULL, Reg_Result); }
+/* op 0 clears, 1 sets, 2 toggles bit Bitnr (bit 0 is the lowest). */
+static int bit(int op, int *Bitnr, int *Reg, int *Reg_Result)
+{
+    BIGNUM *x = num(*Reg);
+    int e = 0, set;
+    if (!x) return fail(E_REG);
+    if (*Bitnr < 0) e = E_ARG;
+    else {
+        set = BN_is_bit_set(x, *Bitnr);
+        if (op == 1 || (op == 2 && !set)) BN_set_bit(x, *Bitnr);
+        else if (set) BN_clear_bit(x, *Bitnr);
+        e = putnum(*Reg_Result, x);
+    }
+    BN_free(x);
+    return fail(e);
+}
+int HI_BITCLEAR(int *Bitnr, int *Reg, int *Reg_Result) { return bit(0, Bitnr, Reg, Reg_Result); }
+int HI_BITSET(int *Bitnr, int *Reg, int *Reg_Result) { return bit(1, Bitnr, Reg, Reg_Result); }
+int HI_BITTOGGLE(int *Bitnr, int *Reg, int *Reg_Result) { return bit(2, Bitnr, Reg, Reg_Result); }
+
+/* J8 Byte work */
+int HI_REGCONCATBYTE(int *Reg, int *Val)
+{
+    reg_t *r = reg(*Reg);
+    unsigned char *d;
+    if (!r) return fail(E_REG);
+    if (*Val < 0 || *Val > 255) return fail(E_ARG);
+    if (!(d = realloc(r->d, r->n + 1))) return fail(E_MEM);
+    d[r->n++] = *Val;
+    r->d = d;
+    return 0;
+}
+int HI_REGCONCATREG(int *Reg1, int *Reg2, int *Reg3)
+{
+    reg_t *a = reg(*Reg1), *b = reg(*Reg2);
+    unsigned char *t;
+    int e;
+    if (!a || !b) return fail(E_REG);
+    if (!(t = malloc(a->n + b->n + 1))) return fail(E_MEM);
+    if (a->n) memcpy(t, a->d, a->n);
+    if (b->n) memcpy(t + a->n, b->d, b->n);
+    e = put(*Reg3, t, a->n + b->n);
+    free(t);
+    return fail(e);
+}
+int HI_REGSPLIT(int *RegIn, int *Bytes, int *RegL, int *RegR)
+{
+    reg_t *r = reg(*RegIn);
+    unsigned char *t;
+    int n, e;
+    if (!r) return fail(E_REG);
+    if (*Bytes < 0 || *Bytes > r->n) return fail(E_ARG);
+    n = r->n;
+    if (!(t = malloc(n + 1))) return fail(E_MEM);
+    if (n) memcpy(t, r->d, n);
+    e = put(*RegL, t, *Bytes);
+    if (!e) e = put(*RegR, t + *Bytes, n - *Bytes);
+    free(t);
+    return fail(e);
+}
+int HI_REGREVERSE(int *Reg1, int *Reg_Result)
+{
+    reg_t *r = reg(*Reg1);
+    unsigned char *t;
+    int i, e;
+    if (!r) return fail(E_REG);
+    if (!(t = malloc(r->n + 1))) return fail(E_MEM);
+    for (i = 0; i < r->n; i++) t[i] = r->d[r->n - 1 - i];
+    e = put(*Reg_Result, t, r->n);
+    free(t);
+    return fail(e);
+}
+int HI_REGCHANGEENDIAN(int *Reg1, int *Reg_Result) { return HI_REGREVERSE(Reg1, Reg_Result); }
+
+/* J9 Records: each field is its length (4 bytes, big-endian) and then its bytes. Finds field i
+   (its offset and length), or counts the fields when i < 0. */
+static int field(reg_t *r, int i, int *off, int *len)
+{
+    int p = 0, k = 0, n;
+    while (p < r->n) {
+        if (r->n - p < 4) return E_ARG;
+        n = r->d[p] << 24 | r->d[p + 1] << 16 | r->d[p + 2] << 8 | r->d[p + 3];
+        if (n < 0 || n > r->n - p - 4) return E_ARG;
+        if (k++ == i) { *off = p + 4, *len = n; return 0; }
+        p += 4 + n;
+    }
+    return i < 0 ? k : E_ARG;
+}
+int HI_REC_ADDFIELD(int *Fld, int *Rec)
+{
+    reg_t *f = reg(*Fld), *r = reg(*Rec);
+    unsigned char *d;
+    int n, i;
+    if (!f || !r) return fail(E_REG);
+    n = f->n;
+    if (!(d = realloc(r->d, r->n + 4 + n))) return fail(E_MEM);
+    r->d = d;
+    for (i = 0; i < 4; i++) d[r->n + i] = n >> (24 - 8 * i);
+    if (n) memcpy(d + r->n + 4, f->d, n);
+    r->n += 4 + n;
+    return 0;
+}
+int HI_REC_GETNRFIELDS(int *Rec)
+{
+    reg_t *r = reg(*Rec);
+    return fail(r ? field(r, -1, NULL, NULL) : E_REG);
+}
+int HI_REC_GETFIELD(int *Rec, int *Index, int *Fld)
+{
+    reg_t *r = reg(*Rec);
+    int off, len, e;
+    if (!r) return fail(E_REG);
+    if (*Index < 0) return fail(E_ARG);
+    e = field(r, *Index, &off, &len);
+    return fail(e ? e : put(*Fld, r->d + off, len));
+}
