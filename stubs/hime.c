@@ -2,13 +2,17 @@
    here. Written from the wrapper's imports and comments and from shared/HIME-stub.md, handing the
    real work to libcrypto (OpenSSL) and zlib. src/HIME.csproj builds it with gcc as libHIME.dll.so,
    which the unchanged DllImport("HIME.dll") loads on Linux. Every argument arrives by reference. */
+#define _GNU_SOURCE
 #include <openssl/bn.h>
+#include <openssl/crypto.h>
 #include <openssl/evp.h>
 #include <openssl/rand.h>
 #include <zlib.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <stdarg.h>
+#include <dlfcn.h>
 
 /* Error codes: each failure returns one and stores it for HI_GETGLOBALERROR. */
 enum { E_REG = -1, E_ARG = -2, E_ZERO = -3, E_NEG = -4, E_NOINV = -5, E_MEM = -6, E_FILE = -7,
@@ -20,13 +24,6 @@ typedef struct { unsigned char *d; int n, used; } reg_t;
 static reg_t *regs;
 static int nregs, last_error, options[64][2], noptions;
 static BN_CTX *ctx;
-
-__attribute__((constructor)) static void init(void)
-{
-    regs = calloc(1, sizeof *regs);
-    nregs = regs[0].used = 1;
-    ctx = BN_CTX_new();
-}
 
 static int fail(int e) { if (e < 0) last_error = e; return e; }
 
@@ -46,8 +43,6 @@ static int grow(int h)
     return 1;
 }
 
-static int take(int h) { if (!grow(h)) return E_MEM; regs[h].used = 1; regs[h].n = 0; return h; }
-
 /* Stores n bytes from p in register h. */
 static int put(int h, const void *p, int n)
 {
@@ -62,11 +57,22 @@ static int put(int h, const void *p, int n)
     return 0;
 }
 
+/* Allocates handle h, empty. */
+static int take(int h) { if (!grow(h)) return E_MEM; regs[h].used = 1; return put(h, "", 0) ? E_MEM : h; }
+
+__attribute__((constructor)) static void init(void)
+{
+    regs = calloc(1, sizeof *regs);
+    nregs = 1;
+    ctx = BN_CTX_new();
+    take(0);
+}
+
 /* Register h read as an unsigned big-endian number (NULL when not allocated). */
 static BIGNUM *num(int h)
 {
     reg_t *r = reg(h);
-    return r ? BN_bin2bn(r->n ? r->d : (unsigned char *)"", r->n, NULL) : NULL;
+    return r ? BN_bin2bn(r->d, r->n, NULL) : NULL;
 }
 
 /* Stores b in register h without leading zero bytes; zero is one 0 byte. */
@@ -107,9 +113,7 @@ int HI_REGUNALLOCATE(int *Reg)
 {
     reg_t *r = reg(*Reg);
     if (!r) return fail(E_REG);
-    free(r->d);
-    r->d = NULL;
-    r->n = 0;
+    put(*Reg, "", 0);
     r->used = *Reg == 0;
     return 0;
 }
@@ -563,3 +567,443 @@ int HI_REC_GETFIELD(int *Rec, int *Index, int *Fld)
     e = field(r, *Index, &off, &len);
     return fail(e ? e : put(*Fld, r->d + off, len));
 }
+
+/* Reads the k registers whose handles follow into b; E_REG when one is not allocated. */
+static int load(BIGNUM **b, int k, ...)
+{
+    va_list ap;
+    int i, e = 0;
+    va_start(ap, k);
+    for (i = 0; i < k; i++) if (!(b[i] = num(*va_arg(ap, int *)))) e = E_REG;
+    va_end(ap);
+    return e;
+}
+/* Stores b[0..k-1] in the registers whose handles follow. */
+static int store(BIGNUM **b, int k, ...)
+{
+    va_list ap;
+    int i, e = 0;
+    va_start(ap, k);
+    for (i = 0; i < k; i++) { int h = *va_arg(ap, int *); if (!e) e = putnum(h, b[i]); }
+    va_end(ap);
+    return e;
+}
+static BIGNUM **fresh(BIGNUM **b, int k) { int i; for (i = 0; i < k; i++) b[i] = BN_new(); return b; }
+static void drop(BIGNUM **b, int k) { while (k--) BN_free(b[k]); }
+
+/* J11 Hashes: kind 0 CRC32 (4 bytes, big-endian), 1 MD5, 2 SHA-1, 3 SHA-256, 4 SHA-512. */
+static int digest(int kind, const unsigned char *p, int n, unsigned char *out)
+{
+    const EVP_MD *(*md[])(void) = { NULL, EVP_md5, EVP_sha1, EVP_sha256, EVP_sha512 };
+    unsigned int len, i;
+    uLong c;
+    if (kind) return EVP_Digest(p, n, out, &len, md[kind](), NULL) ? (int)len : E_CRYPTO;
+    c = crc32(0, p, n);
+    for (i = 0; i < 4; i++) out[i] = c >> (24 - 8 * i);
+    return 4;
+}
+static int hash(int kind, int *RegIn, int *RegOut)
+{
+    reg_t *r = reg(*RegIn);
+    unsigned char t[EVP_MAX_MD_SIZE];
+    int n;
+    if (!r) return fail(E_REG);
+    n = digest(kind, r->d, r->n, t);
+    return fail(n < 0 ? n : put(*RegOut, t, n));
+}
+int HI_HASH_CRC32(int *RegIn, int *RegOut) { return hash(0, RegIn, RegOut); }
+int HI_HASH_MD5(int *RegIn, int *RegOut) { return hash(1, RegIn, RegOut); }
+int HI_HASH_SHA_1(int *RegIn, int *RegOut) { return hash(2, RegIn, RegOut); }
+int HI_HASH_SHA_256(int *RegIn, int *RegOut) { return hash(3, RegIn, RegOut); }
+int HI_HASH_SHA_512(int *RegIn, int *RegOut) { return hash(4, RegIn, RegOut); }
+
+/* J12 AES-128: mode 0 one block, 1 ECB with PKCS#7 padding, 2 CBC with PKCS#7 padding. */
+static int aes(int enc, int mode, const unsigned char *key, const unsigned char *iv,
+               const unsigned char *in, int n, unsigned char *out)
+{
+    EVP_CIPHER_CTX *c = EVP_CIPHER_CTX_new();
+    int len = 0, end = 0;
+    int ok = c && EVP_CipherInit_ex(c, mode == 2 ? EVP_aes_128_cbc() : EVP_aes_128_ecb(), NULL, key, iv, enc)
+             && EVP_CIPHER_CTX_set_padding(c, mode != 0) && EVP_CipherUpdate(c, out, &len, in, n)
+             && EVP_CipherFinal_ex(c, out + len, &end);
+    EVP_CIPHER_CTX_free(c);
+    return ok ? len + end : E_CRYPTO;
+}
+/* CBC encryption writes the IV and then the cipher; CBC decryption reads the IV from the front. */
+static int cipher(int enc, int mode, int *in, int *key, int *iv, int *out)
+{
+    reg_t *r = reg(*in), *k = reg(*key), *v = iv ? reg(*iv) : NULL;
+    const unsigned char *data = r ? r->d : NULL, *ivp = v ? v->d : NULL;
+    int n = r ? r->n : 0, off = 0, e;
+    unsigned char *t;
+    if (!r || !k || (iv && !v)) return fail(E_REG);
+    if (k->n != 16 || (v && v->n != 16)) return fail(E_KEY);
+    if ((mode == 0 && n != 16) || (mode == 2 && !enc && n < 16)) return fail(E_ARG);
+    if (mode == 2 && !enc) ivp = data, data += 16, n -= 16;
+    if (!(t = malloc(n + 48))) return fail(E_MEM);
+    if (mode == 2 && enc) memcpy(t, ivp, 16), off = 16;
+    n = aes(enc, mode, k->d, ivp, data, n, t + off);
+    e = n < 0 ? n : put(*out, t, n + off);
+    free(t);
+    return fail(e);
+}
+int HI_ENCRYPT_AES_1BLOCK(int *Reg_Plain, int *Reg_Key, int *Reg_Cipher) { return cipher(1, 0, Reg_Plain, Reg_Key, NULL, Reg_Cipher); }
+int HI_DECRYPT_AES_1BLOCK(int *Reg_Cipher, int *Reg_Key, int *Reg_Plain) { return cipher(0, 0, Reg_Cipher, Reg_Key, NULL, Reg_Plain); }
+int HI_ENCRYPT_AES_ECB(int *Reg_Plain, int *Reg_Key, int *Reg_Cipher) { return cipher(1, 1, Reg_Plain, Reg_Key, NULL, Reg_Cipher); }
+int HI_DECRYPT_AES_ECB(int *Reg_Cipher, int *Reg_Key, int *Reg_Plain) { return cipher(0, 1, Reg_Cipher, Reg_Key, NULL, Reg_Plain); }
+int HI_ENCRYPT_AES_CBC(int *Reg_Plain, int *Reg_Key, int *Reg_IV, int *Reg_Cipher) { return cipher(1, 2, Reg_Plain, Reg_Key, Reg_IV, Reg_Cipher); }
+int HI_DECRYPT_AES_CBC(int *Reg_Cipher, int *Reg_Key, int *Reg_Plain) { return cipher(0, 2, Reg_Cipher, Reg_Key, NULL, Reg_Plain); }
+
+/* J13 ARC4: the keystream after its first `discard` bytes, XORed onto the input. */
+static void arc4(const unsigned char *key, int kn, int discard, const unsigned char *in, int n, unsigned char *out)
+{
+    unsigned char s[256], x;
+    int i, j = 0, k;
+    for (i = 0; i < 256; i++) s[i] = i;
+    for (i = 0; i < 256; i++) j = (j + s[i] + key[i % kn]) & 255, x = s[i], s[i] = s[j], s[j] = x;
+    for (i = j = 0, k = -discard; k < n; k++) {
+        i = (i + 1) & 255, j = (j + s[i]) & 255, x = s[i], s[i] = s[j], s[j] = x;
+        if (k >= 0) out[k] = in[k] ^ s[(s[i] + s[j]) & 255];
+    }
+}
+int HI_ENCRYPT_ARC4(int *Reg_Plain, int *Reg_Key, int *Reg_Cipher, int *BytesToDiscard)
+{
+    reg_t *r = reg(*Reg_Plain), *k = reg(*Reg_Key);
+    unsigned char *t;
+    int e;
+    if (!r || !k) return fail(E_REG);
+    if (!k->n) return fail(E_KEY);
+    if (*BytesToDiscard < 0) return fail(E_ARG);
+    if (!(t = malloc(r->n + 1))) return fail(E_MEM);
+    arc4(k->d, k->n, *BytesToDiscard, r->d, r->n, t);
+    e = put(*Reg_Cipher, t, r->n);
+    free(t);
+    return fail(e);
+}
+int HI_DECRYPT_ARC4(int *Reg_Cipher, int *Reg_Key, int *Reg_Plain, int *BytesToDiscard)
+{
+    return HI_ENCRYPT_ARC4(Reg_Cipher, Reg_Key, Reg_Plain, BytesToDiscard);
+}
+
+/* J17 Primes. Miller-Rabin (Fermat when fermat != 0) with `tests` random bases: 1 when n is
+   probably prime. */
+static int probable(const BIGNUM *n, int tests, int fermat)
+{
+    BIGNUM *b[4], *m, *d, *a, *x;
+    int s = 0, i, j, r = 1;
+    if (BN_num_bits(n) <= 2) return BN_get_word(n) >= 2;
+    if (!BN_is_odd(n)) return 0;
+    fresh(b, 4), m = b[0], d = b[1], a = b[2], x = b[3];
+    BN_sub(m, n, BN_value_one());
+    while (!BN_is_bit_set(m, s)) s++;
+    BN_rshift(d, m, s);
+    for (i = 0; i < tests && r; i++) {
+        BN_sub_word(BN_copy(x, n), 3);
+        BN_rand_range(a, x);
+        BN_add_word(a, 2);
+        BN_mod_exp(x, a, fermat ? m : d, n, ctx);
+        if (fermat) r = BN_is_one(x);
+        else if (!BN_is_one(x)) {
+            for (j = 1; j < s && BN_cmp(x, m); j++) BN_mod_sqr(x, x, n, ctx);
+            r = !BN_cmp(x, m);
+        }
+    }
+    drop(b, 4);
+    return r;
+}
+/* A random prime of exactly `bits` bits (the top two bits set when two != 0, so that a product
+   of two has twice the bits), = 3 mod 4 when blum != 0. */
+static int prime(BIGNUM *p, int bits, int tests, int two, int blum)
+{
+    if (bits < 2 || tests < 1) return E_ARG;
+    do {
+        if (!BN_rand(p, bits, two ? BN_RAND_TOP_TWO : BN_RAND_TOP_ONE, BN_RAND_BOTTOM_ODD)) return E_CRYPTO;
+        if (blum) BN_set_bit(p, 1);
+    } while (!probable(p, tests, 0));
+    return 0;
+}
+int HI_GENERATEPRIME(int *LengthBits, int *PrimeTests, int *Reg_Result)
+{
+    BIGNUM *p = BN_new();
+    int e = prime(p, *LengthBits, *PrimeTests, 0, 0);
+    if (!e) e = putnum(*Reg_Result, p);
+    BN_free(p);
+    return fail(e);
+}
+static int test(int *Tests, int *Reg1, int fermat)
+{
+    BIGNUM *n = num(*Reg1);
+    int e = !n ? E_REG : *Tests < 1 ? E_ARG : !probable(n, *Tests, fermat);
+    BN_free(n);
+    return fail(e);
+}
+int HI_ISPRIME_RB(int *Tests, int *Reg1) { return test(Tests, Reg1, 0); }
+int HI_ISPRIME_F(int *Tests, int *Reg1) { return test(Tests, Reg1, 1); }
+/* Trial division of n > 1 by d: 0 when n is prime (d is n, or d*d > n), 1 when d divides n,
+   2 when undecided. */
+static int trial(const BIGNUM *n, BN_ULONG d, BIGNUM *t)
+{
+    if (BN_mod_word(n, d) == 0) return !BN_is_word(n, d);
+    BN_set_word(t, d);
+    BN_sqr(t, t, ctx);
+    return BN_cmp(t, n) > 0 ? 0 : 2;
+}
+static unsigned long *table;
+static int ntable;
+int HI_ISPRIME_SLOW(int *Reg1)
+{
+    BIGNUM *n = num(*Reg1), *t = BN_new();
+    BN_ULONG d;
+    int e = !n ? E_REG : BN_num_bits(n) <= 1 ? 1 : 2;
+    for (d = 2; e == 2; d += d == 2 ? 1 : 2) e = trial(n, d, t);
+    BN_free(n), BN_free(t);
+    return fail(e);
+}
+int HI_ISPRIME_DIV(int *Reg1)
+{
+    BIGNUM *n = num(*Reg1), *t = BN_new();
+    int i, e = !n ? E_REG : BN_num_bits(n) <= 1 ? 1 : 2;
+    for (i = 0; i < ntable && e == 2; i++) e = trial(n, table[i], t);
+    BN_free(n), BN_free(t);
+    return fail(e == 2 ? E_TABLE : e);
+}
+/* Reads up to PrimesToRead primes from primes.txt beside this library. */
+int HI_READPRIMES(int *PrimesToRead)
+{
+    Dl_info info;
+    char path[4096], *slash;
+    unsigned long v, *t;
+    FILE *f;
+    if (*PrimesToRead < 0) return fail(E_ARG);
+    if (!dladdr((void *)HI_READPRIMES, &info) || strlen(info.dli_fname) > sizeof path - 16) return fail(E_FILE);
+    strcpy(path, info.dli_fname);
+    slash = strrchr(path, '/');
+    strcpy(slash ? slash + 1 : path, "primes.txt");
+    if (!(f = fopen(path, "r"))) return fail(E_FILE);
+    for (ntable = 0; ntable < *PrimesToRead && fscanf(f, "%lu", &v) == 1; table[ntable++] = v)
+        if (ntable % 1024 == 0) {
+            if (!(t = realloc(table, (ntable + 1024) * sizeof *t))) break;
+            table = t;
+        }
+    fclose(f);
+    return ntable;
+}
+
+/* J14, J15 RSA: b = p, q, n, e, d for primes of bits/2 bits each and e = 65537. */
+static int rsakeys(int bits, int tests, BIGNUM **b)
+{
+    BIGNUM *phi = BN_new(), *t = BN_new();
+    int e = bits < 16 ? E_ARG : 0;
+    BN_set_word(b[3], 65537);
+    while (!e) {
+        if ((e = prime(b[0], bits / 2, tests, 1, 0)) || (e = prime(b[1], bits / 2, tests, 1, 0))) break;
+        BN_mul(b[2], b[0], b[1], ctx);
+        BN_sub(phi, b[0], BN_value_one());
+        BN_sub(t, b[1], BN_value_one());
+        BN_mul(phi, phi, t, ctx);
+        if (BN_cmp(b[0], b[1]) && BN_mod_inverse(b[4], b[3], phi, ctx)) break;
+    }
+    BN_free(phi), BN_free(t);
+    return e;
+}
+int HI_GENERATERSAKEYS(int *BitLength, int *PrimeTests, int *Reg_he, int *Reg_hd, int *Reg_Modul)
+{
+    BIGNUM *b[5];
+    int e = rsakeys(*BitLength, *PrimeTests, fresh(b, 5));
+    if (!e) e = store(b + 2, 3, Reg_Modul, Reg_he, Reg_hd);
+    drop(b, 5);
+    return fail(e);
+}
+int HI_GENERATERSAKEYS_CRT(int *BitLength, int *PrimeTests, int *Reg_he, int *Reg_Modul, int *Reg_hp,
+                           int *Reg_hq, int *Reg_hdp, int *Reg_hdq, int *Reg_hPInvQ)
+{
+    BIGNUM *b[8];
+    int e = rsakeys(*BitLength, *PrimeTests, fresh(b, 8));
+    if (!e) {
+        BN_sub(b[5], b[0], BN_value_one()), BN_mod(b[5], b[4], b[5], ctx);
+        BN_sub(b[6], b[1], BN_value_one()), BN_mod(b[6], b[4], b[6], ctx);
+        BN_mod_inverse(b[7], b[0], b[1], ctx);
+        e = store(b, 4, Reg_hp, Reg_hq, Reg_Modul, Reg_he);
+        if (!e) e = store(b + 5, 3, Reg_hdp, Reg_hdq, Reg_hPInvQ);
+    }
+    drop(b, 8);
+    return fail(e);
+}
+int HI_ENCRYPT_RSA(int *Reg_Plain, int *Reg_he, int *Reg_hModul, int *Reg_Cipher)
+{
+    BIGNUM *b[2];
+    int e = load(b, 2, Reg_Plain, Reg_hModul);
+    if (!e && BN_cmp(b[0], b[1]) >= 0) e = E_RANGE;
+    drop(b, 2);
+    return e ? fail(e) : arith('p', Reg_Plain, Reg_he, Reg_hModul, Reg_Cipher, NULL);
+}
+int HI_DECRYPT_RSA(int *Reg_Cipher, int *Reg_hd, int *Reg_hModul, int *Reg_Plain)
+{
+    return arith('p', Reg_Cipher, Reg_hd, Reg_hModul, Reg_Plain, NULL);
+}
+/* m1 = c^dp mod p, m2 = c^dq mod q, m = m1 + p * ((m2 - m1) * p^-1 mod q). */
+int HI_DECRYPT_RSA_CRT(int *Reg_p, int *Reg_q, int *Reg_dp, int *Reg_dq, int *Reg_PInvQ, int *Reg_Plain)
+{
+    BIGNUM *b[8];
+    int e = load(b, 6, Reg_p, Reg_q, Reg_dp, Reg_dq, Reg_PInvQ, Reg_Plain);
+    fresh(b + 6, 2);
+    if (!e && (BN_is_zero(b[0]) || BN_is_zero(b[1]))) e = E_ZERO;
+    if (!e) {
+        BN_mod_exp(b[6], b[5], b[2], b[0], ctx);
+        BN_mod_exp(b[7], b[5], b[3], b[1], ctx);
+        BN_mod_sub(b[7], b[7], b[6], b[1], ctx);
+        BN_mod_mul(b[7], b[7], b[4], b[1], ctx);
+        BN_mul(b[7], b[7], b[0], ctx);
+        BN_add(b[7], b[7], b[6]);
+        e = putnum(*Reg_Plain, b[7]);
+    }
+    drop(b, 8);
+    return fail(e);
+}
+
+/* J16 Diffie-Hellman: a safe prime p = 2q + 1 and the least g with g^q != 1 mod p, which
+   generates the whole group. */
+int HI_DH_GENPARAMS(int *BitLength, int *RegP, int *RegG)
+{
+    BIGNUM *b[4];
+    int e = 0;
+    fresh(b, 4);
+    if (*BitLength < 3 || !BN_generate_prime_ex2(b[0], *BitLength, 1, NULL, NULL, NULL, ctx)) e = E_ARG;
+    else {
+        BN_rshift1(b[2], b[0]);
+        BN_set_word(b[1], 2);
+        while (BN_mod_exp(b[3], b[1], b[2], b[0], ctx) && BN_is_one(b[3])) BN_add_word(b[1], 1);
+        e = store(b, 2, RegP, RegG);
+    }
+    drop(b, 4);
+    return fail(e);
+}
+/* Priv is random in [2, p - 2]; Pub = G^Priv mod P. */
+int HI_DH_STEP1(int *RegP, int *RegG, int *Priv, int *Pub)
+{
+    BIGNUM *b[3];
+    int e = load(b, 1, RegP);
+    fresh(b + 1, 2);
+    if (!e && BN_num_bits(b[0]) < 3) e = E_ARG;
+    if (!e) {
+        BN_sub_word(BN_copy(b[1], b[0]), 3);
+        BN_rand_range(b[2], b[1]);
+        BN_add_word(b[2], 2);
+        e = putnum(*Priv, b[2]);
+    }
+    drop(b, 3);
+    return e ? fail(e) : arith('p', RegG, Priv, RegP, Pub, NULL);
+}
+int HI_DH_STEP2(int *RegP, int *Pub, int *Priv, int *Shared) { return arith('p', Pub, Priv, RegP, Shared, NULL); }
+
+/* J18 Random */
+int HI_GENERATERANDOM(int *LengthBits, int *Reg_Result)
+{
+    int n = (*LengthBits + 7) / 8, e;
+    unsigned char *t;
+    if (*LengthBits < 1) return fail(E_ARG);
+    if (!(t = malloc(n))) return fail(E_MEM);
+    e = RAND_bytes(t, n) == 1 ? 0 : E_CRYPTO;
+    t[0] &= 0xFF >> (8 * n - *LengthBits);
+    if (!e) e = put(*Reg_Result, t, n);
+    free(t);
+    return fail(e);
+}
+/* n = p * q for primes p, q = 3 mod 4; the seed is random, coprime to n and above 1. */
+int HI_INITBBS(int *BitLength, int *PrimeTests, int *Reg_Modul, int *Reg_Seed)
+{
+    BIGNUM *b[5];
+    int e = 0;
+    fresh(b, 5);
+    do e = prime(b[0], *BitLength / 2, *PrimeTests, 1, 1) || prime(b[1], *BitLength / 2, *PrimeTests, 1, 1) ? E_ARG : 0;
+    while (!e && !BN_cmp(b[0], b[1]));
+    if (!e) {
+        BN_mul(b[2], b[0], b[1], ctx);
+        do BN_rand_range(b[3], b[2]), BN_gcd(b[4], b[3], b[2], ctx);
+        while (!BN_is_one(b[4]) || BN_num_bits(b[3]) < 2);
+        e = store(b + 2, 2, Reg_Modul, Reg_Seed);
+    }
+    drop(b, 5);
+    return fail(e);
+}
+/* From the start seed: x = x^ex mod n, the k lowest bits of each x (highest first) until
+   `bytes` bytes are full; the last x is the end seed, so that the stream goes on from it. */
+static int stream(int bytes, int k, int *sseed, BIGNUM *ex, int *modul, int *result, int *eseed)
+{
+    BIGNUM *b[2];
+    unsigned char *t = NULL;
+    int e = load(b, 2, sseed, modul), bit = 0, j;
+    if (!e && (bytes < 0 || k < 1)) e = E_ARG;
+    if (!e && BN_is_zero(b[1])) e = E_ZERO;
+    if (!e && !(t = calloc(bytes + 1, 1))) e = E_MEM;
+    while (!e && bit < bytes * 8) {
+        BN_mod_exp(b[0], b[0], ex, b[1], ctx);
+        for (j = k - 1; j >= 0 && bit < bytes * 8; j--, bit++)
+            if (BN_is_bit_set(b[0], j)) t[bit / 8] |= 0x80 >> bit % 8;
+    }
+    if (!e) e = put(*result, t, bytes);
+    if (!e) e = putnum(*eseed, b[0]);
+    drop(b, 2);
+    free(t);
+    return fail(e);
+}
+int HI_GENERATEBBSRANDOMBITS(int *Bytes, int *MultipleBits, int *Reg_SSeed, int *Reg_Modul, int *Reg_Result, int *Reg_ESeed)
+{
+    BIGNUM *two = BN_new();
+    int e = stream(*Bytes, *MultipleBits > 1 ? *MultipleBits : 1, Reg_SSeed, (BN_set_word(two, 2), two),
+                   Reg_Modul, Reg_Result, Reg_ESeed);
+    BN_free(two);
+    return e;
+}
+int HI_GENERATERSARANDOMBITS(int *Bytes, int *Reg_SSeed, int *Reg_he, int *Reg_Modul, int *Reg_Result, int *Reg_EndSeed)
+{
+    BIGNUM *ex = num(*Reg_he);
+    int e = ex ? stream(*Bytes, 1, Reg_SSeed, ex, Reg_Modul, Reg_Result, Reg_EndSeed) : fail(E_REG);
+    BN_free(ex);
+    return e;
+}
+
+/* J22 Self-tests on the published vectors (FIPS-197, RFC 1321, FIPS 180, RFC 6229), through the
+   code above. kind: 0 to 4 as for digest, 5 AES, 6 ARC4; key, input and output are hex, but for
+   a hash's input, which is text. */
+static const struct { int kind, discard; const char *key, *in, *out; } vectors[] = {
+    { 1, 0, NULL, "abc", "900150983cd24fb0d6963f7d28e17f72" },
+    { 1, 0, NULL, "message digest", "f96b697d7cb7938d525a2f31aaf161d0" },
+    { 2, 0, NULL, "abc", "a9993e364706816aba3e25717850c26c9cd0d89d" },
+    { 2, 0, NULL, "abcdbcdecdefdefgefghfghighijhijkijkljklmklmnlmnomnopnopq", "84983e441c3bd26ebaae4aa1f95129e5e54670f1" },
+    { 3, 0, NULL, "abc", "ba7816bf8f01cfea414140de5dae2223b00361a396177a9cb410ff61f20015ad" },
+    { 3, 0, NULL, "abcdbcdecdefdefgefghfghighijhijkijkljklmklmnlmnomnopnopq", "248d6a61d20638b8e5c026930c3e6039a33ce45964ff2167f6ecedd419db06c1" },
+    { 4, 0, NULL, "abc", "ddaf35a193617abacc417349ae20413112e6fa4e89a97ea20a9eeee64b55d39a"
+                         "2192992a274fc1a836ba3c23a3feebbd454d4423643ce80e2a9ac94fa54ca49f" },
+    { 5, 0, "000102030405060708090a0b0c0d0e0f", "00112233445566778899aabbccddeeff", "69c4e0d86a7b0430d8cdb78070b4c55a" },
+    { 5, 0, "2b7e151628aed2a6abf7158809cf4f3c", "3243f6a8885a308d313198a2e0370734", "3925841d02dc09fbdc118597196a0b32" },
+    { 6, 0, "0102030405", "00000000000000000000000000000000", "b2396305f03dc027ccc3524a0a1118a8" },
+    { 6, 16, "0102030405", "00000000000000000000000000000000", "6982944f18fc82d589c403a47a0d0919" },
+    { 6, 240, "0102030405", "00000000000000000000000000000000", "28cb1132c96ce286421dcaadb8b69eae" },
+};
+static int selftest(int kind)
+{
+    unsigned char *key, *in, *out, t[EVP_MAX_MD_SIZE];
+    long kn = 0, n, on;
+    int i, len, e = 0;
+    for (i = 0; i < (int)(sizeof vectors / sizeof *vectors); i++) {
+        if (vectors[i].kind != kind) continue;
+        key = vectors[i].key ? OPENSSL_hexstr2buf(vectors[i].key, &kn) : NULL;
+        in = key ? OPENSSL_hexstr2buf(vectors[i].in, &n) : (unsigned char *)OPENSSL_strdup(vectors[i].in);
+        out = OPENSSL_hexstr2buf(vectors[i].out, &on);
+        if (!key) n = strlen(vectors[i].in);
+        if (kind == 5) len = aes(1, 0, key, NULL, in, n, t);
+        else if (kind == 6) arc4(key, kn, vectors[i].discard, in, n, t), len = n;
+        else len = digest(kind, in, n, t);
+        if (len != on || memcmp(t, out, on)) e = E_CRYPTO;
+        if (kind == 5 && (aes(0, 0, key, NULL, out, on, t) != n || memcmp(t, in, n))) e = E_CRYPTO;
+        OPENSSL_free(key), OPENSSL_free(in), OPENSSL_free(out);
+    }
+    return fail(e);
+}
+int HI_CHECKTESTVECTORS_MD5(void) { return selftest(1); }
+int HI_CHECKTESTVECTORS_SHA_1(void) { return selftest(2); }
+int HI_CHECKTESTVECTORS_SHA_256(void) { return selftest(3); }
+int HI_CHECKTESTVECTORS_SHA_512(void) { return selftest(4); }
+int HI_CHECKTESTVECTORS_AES(void) { return selftest(5); }
+int HI_CHECKTESTVECTORS_ARC4(void) { return selftest(6); }
