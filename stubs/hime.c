@@ -12,7 +12,13 @@
 #include <stdlib.h>
 #include <string.h>
 #include <stdarg.h>
+#include <limits.h>
+#include <errno.h>
 #include <dlfcn.h>
+#include <netdb.h>
+#include <poll.h>
+#include <unistd.h>
+#include <sys/socket.h>
 
 /* Error codes: each failure returns one and stores it for HI_GETGLOBALERROR. */
 enum { E_REG = -1, E_ARG = -2, E_ZERO = -3, E_NEG = -4, E_NOINV = -5, E_MEM = -6, E_FILE = -7,
@@ -1007,3 +1013,149 @@ int HI_CHECKTESTVECTORS_SHA_256(void) { return selftest(3); }
 int HI_CHECKTESTVECTORS_SHA_512(void) { return selftest(4); }
 int HI_CHECKTESTVECTORS_AES(void) { return selftest(5); }
 int HI_CHECKTESTVECTORS_ARC4(void) { return selftest(6); }
+
+/* J10 Files and clipboard. The file name held in register h, as a C string to free. */
+static char *filename(int h) { reg_t *r = reg(h); return r ? strndup((char *)r->d, r->n) : NULL; }
+int HI_GETREGTOFILE(int *Reg, int *Mode, int *Reg_FileName)
+{
+    reg_t *r = reg(*Reg);
+    char *name = filename(*Reg_FileName);
+    FILE *f = NULL;
+    int e = !r || !name ? E_REG : *Mode != 0 && *Mode != 1 ? E_ARG : !(f = fopen(name, *Mode ? "ab" : "wb")) ? E_FILE : 0;
+    if (f && ((fwrite(r->d, 1, r->n, f) != (size_t)r->n) | fclose(f))) e = E_FILE;
+    free(name);
+    return fail(e);
+}
+int HI_PUTREGFROMFILE(int *Reg_FileName, int *Reg)
+{
+    char *name = filename(*Reg_FileName);
+    FILE *f = name ? fopen(name, "rb") : NULL;
+    unsigned char *t = NULL;
+    long n = 0;
+    int e = !name ? E_REG : 0;
+    if (!e && (!f || fseek(f, 0, SEEK_END) || (n = ftell(f)) < 0 || n > INT_MAX || fseek(f, 0, SEEK_SET)
+               || !(t = malloc(n + 1)) || fread(t, 1, n, f) != (size_t)n)) e = E_FILE;
+    if (!e) e = put(*Reg, t, n);
+    if (f) fclose(f);
+    free(t), free(name);
+    return fail(e);
+}
+static reg_t clip;
+int HI_GETREGTOCLIPBOARD(int *Reg)
+{
+    reg_t *r = reg(*Reg);
+    unsigned char *d;
+    if (!r) return fail(E_REG);
+    if (!(d = malloc(r->n + 1))) return fail(E_MEM);
+    memcpy(d, r->d, r->n);
+    free(clip.d);
+    clip.d = d, clip.n = r->n;
+    return 0;
+}
+int HI_PUTREGFROMCLIPBOARD(int *Reg) { return fail(clip.n ? put(*Reg, clip.d, clip.n) : E_EMPTY); }
+
+/* J19 Random bytes from a server: connects over TCP to the host named in Server, sends the
+   text in Command and reads Bytes bytes, waiting at most TimeOut ms each time. */
+static int ready(int fd, short ev, int ms) { struct pollfd p = { fd, ev, 0 }; return poll(&p, 1, ms) == 1; }
+int HI_GETRANDOMBYTESFROMSERVER(int *Server, int *Port, int *Command, int *TimeOut, int *Bytes, int *Reg)
+{
+    char *host = filename(*Server), port[16];
+    reg_t *c = reg(*Command);
+    struct addrinfo hints = { .ai_socktype = SOCK_STREAM }, *ai = NULL;
+    unsigned char *t = NULL;
+    int fd = -1, n = 0, k = 0, e = !host || !c ? E_REG : *Bytes < 0 || *TimeOut < 0 ? E_ARG : 0;
+    socklen_t len = sizeof k;
+    snprintf(port, sizeof port, "%d", *Port);
+    if (!e && !(t = malloc(*Bytes + 1))) e = E_MEM;
+    if (!e && (getaddrinfo(host, port, &hints, &ai) || (fd = socket(ai->ai_family, SOCK_STREAM | SOCK_NONBLOCK, 0)) < 0)) e = E_NET;
+    if (!e && connect(fd, ai->ai_addr, ai->ai_addrlen) && (errno != EINPROGRESS || !ready(fd, POLLOUT, *TimeOut)
+                                                           || getsockopt(fd, SOL_SOCKET, SO_ERROR, &k, &len) || k)) e = E_NET;
+    if (!e && send(fd, c->d, c->n, MSG_NOSIGNAL) != c->n) e = E_NET;
+    while (!e && n < *Bytes) e = ready(fd, POLLIN, *TimeOut) && (k = recv(fd, t + n, *Bytes - n, 0)) > 0 ? (n += k, 0) : E_NET;
+    if (!e) e = put(*Reg, t, n);
+    if (fd >= 0) close(fd);
+    if (ai) freeaddrinfo(ai);
+    free(t), free(host);
+    return fail(e);
+}
+
+/* J20 Compression: a header of the algorithm (1 byte) and the original length (4 bytes,
+   big-endian), then the bytes, stored (Algo 0) or deflated by zlib (Algo 1). */
+int HI_COMPRESS(int *Reg_In, int *Algo, int *Reg_Out)
+{
+    reg_t *r = reg(*Reg_In);
+    uLongf n;
+    unsigned char *t;
+    int i, e = 0;
+    if (!r) return fail(E_REG);
+    if (*Algo != 0 && *Algo != 1) return fail(E_ARG);
+    n = compressBound(r->n);
+    if (!(t = malloc(n + 5))) return fail(E_MEM);
+    t[0] = *Algo;
+    for (i = 0; i < 4; i++) t[1 + i] = r->n >> (24 - 8 * i);
+    if (*Algo) e = compress2(t + 5, &n, r->d, r->n, Z_BEST_COMPRESSION) == Z_OK ? 0 : E_MEM;
+    else memcpy(t + 5, r->d, n = r->n);
+    if (!e) e = put(*Reg_Out, t, n + 5);
+    free(t);
+    return fail(e);
+}
+int HI_DECOMPRESS(int *Reg_In, int *Reg_Out)
+{
+    reg_t *r = reg(*Reg_In);
+    uLongf n, m;
+    unsigned char *t;
+    int e;
+    if (!r) return fail(E_REG);
+    if (r->n < 5 || r->d[0] > 1) return fail(E_ARG);
+    n = m = (uLong)r->d[1] << 24 | r->d[2] << 16 | r->d[3] << 8 | r->d[4];
+    if (n > INT_MAX || !(t = malloc(n + 1))) return fail(E_MEM);
+    if (r->d[0]) e = uncompress(t, &m, r->d + 5, r->n - 5) == Z_OK && m == n ? 0 : E_ARG;
+    else e = (uLong)r->n - 5 == n ? (memcpy(t, r->d + 5, n), 0) : E_ARG;
+    if (!e) e = put(*Reg_Out, t, n);
+    free(t);
+    return fail(e);
+}
+
+/* J21 Wiping: mode 0 writes the byte, 1 random bytes. */
+static int overwrite(unsigned char *d, long n, int mode, int byte)
+{
+    if (mode == 0) memset(d, byte, n);
+    return mode == 0 ? 0 : mode != 1 ? E_ARG : RAND_bytes(d, n) == 1 ? 0 : E_CRYPTO;
+}
+int HI_REGWIPE(int *Reg, int *Mode, int *Clr)
+{
+    reg_t *r = reg(*Reg);
+    return fail(r ? overwrite(r->d, r->n, *Mode, *Clr) : E_REG);
+}
+/* Overwrites the whole file Passes times, then deletes it when Filemode is 1. */
+int HI_SHREDFILE(int *Reg_FileName, int *Filemode, int *Passes, int *Algo, int *Parameter)
+{
+    char *name = filename(*Reg_FileName);
+    unsigned char t[65536];
+    FILE *f = NULL;
+    long n = 0, i, k;
+    int e = !name ? E_REG : (*Algo != 0 && *Algo != 1) || *Passes < 0 ? E_ARG : 0, p;
+    if (!e && (!(f = fopen(name, "r+b")) || fseek(f, 0, SEEK_END) || (n = ftell(f)) < 0)) e = E_FILE;
+    for (p = 0; !e && p < *Passes; p++) {
+        rewind(f);
+        for (i = 0; !e && i < n; i += k) {
+            k = n - i < (long)sizeof t ? n - i : (long)sizeof t;
+            if (!(e = overwrite(t, k, *Algo, *Parameter)) && fwrite(t, 1, k, f) != (size_t)k) e = E_FILE;
+        }
+        if (!e && (fflush(f) || fsync(fileno(f)))) e = E_FILE;
+    }
+    if (f && fclose(f)) e = E_FILE;
+    if (!e && *Filemode == 1 && remove(name)) e = E_FILE;
+    free(name);
+    return fail(e);
+}
+int HI_STACKWIPE(int *StackSize, int *Clearance)
+{
+    if (*StackSize < 0) return fail(E_ARG);
+    {
+        unsigned char t[*StackSize + 1];
+        memset(t, *Clearance, *StackSize);
+        __asm__ __volatile__("" : : "r"(t) : "memory");
+    }
+    return 0;
+}
