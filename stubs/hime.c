@@ -169,9 +169,9 @@ int HI_GETREGADD(int *Reg, char **Address, int *Len)
     reg_t *r = reg(*Reg);
     int n;
     if (!r) return fail(E_REG);
-    n = r->n < *Len ? r->n : *Len;
-    if (n > 0) memcpy(*Address, r->d, n);
-    (*Address)[n > 0 ? n : 0] = 0;
+    n = r->n < *Len ? r->n : *Len > 0 ? *Len : 0;
+    memcpy(*Address, r->d, n);
+    (*Address)[n] = 0;
     return 0;
 }
 int HI_REGGETLEN(int *Reg) { reg_t *r = reg(*Reg); return r ? r->n : fail(E_REG); }
@@ -956,8 +956,9 @@ static int stream(int bytes, int k, int *sseed, BIGNUM *ex, int *modul, int *res
 int HI_GENERATEBBSRANDOMBITS(int *Bytes, int *MultipleBits, int *Reg_SSeed, int *Reg_Modul, int *Reg_Result, int *Reg_ESeed)
 {
     BIGNUM *two = BN_new();
-    int e = stream(*Bytes, *MultipleBits > 1 ? *MultipleBits : 1, Reg_SSeed, (BN_set_word(two, 2), two),
-                   Reg_Modul, Reg_Result, Reg_ESeed);
+    int e;
+    BN_set_word(two, 2);
+    e = stream(*Bytes, *MultipleBits > 1 ? *MultipleBits : 1, Reg_SSeed, two, Reg_Modul, Reg_Result, Reg_ESeed);
     BN_free(two);
     return e;
 }
@@ -1014,12 +1015,12 @@ int HI_CHECKTESTVECTORS_SHA_512(void) { return selftest(4); }
 int HI_CHECKTESTVECTORS_AES(void) { return selftest(5); }
 int HI_CHECKTESTVECTORS_ARC4(void) { return selftest(6); }
 
-/* J10 Files and clipboard. The file name held in register h, as a C string to free. */
-static char *filename(int h) { reg_t *r = reg(h); return r ? strndup((char *)r->d, r->n) : NULL; }
+/* J10 Files and clipboard. The text in register h (a file or host name), as a C string to free. */
+static char *cstring(int h) { reg_t *r = reg(h); return r ? strndup((char *)r->d, r->n) : NULL; }
 int HI_GETREGTOFILE(int *Reg, int *Mode, int *Reg_FileName)
 {
     reg_t *r = reg(*Reg);
-    char *name = filename(*Reg_FileName);
+    char *name = cstring(*Reg_FileName);
     FILE *f = NULL;
     int e = !r || !name ? E_REG : *Mode != 0 && *Mode != 1 ? E_ARG : !(f = fopen(name, *Mode ? "ab" : "wb")) ? E_FILE : 0;
     if (f && ((fwrite(r->d, 1, r->n, f) != (size_t)r->n) | fclose(f))) e = E_FILE;
@@ -1028,7 +1029,7 @@ int HI_GETREGTOFILE(int *Reg, int *Mode, int *Reg_FileName)
 }
 int HI_PUTREGFROMFILE(int *Reg_FileName, int *Reg)
 {
-    char *name = filename(*Reg_FileName);
+    char *name = cstring(*Reg_FileName);
     FILE *f = name ? fopen(name, "rb") : NULL;
     unsigned char *t = NULL;
     long n = 0;
@@ -1059,7 +1060,7 @@ int HI_PUTREGFROMCLIPBOARD(int *Reg) { return fail(clip.n ? put(*Reg, clip.d, cl
 static int ready(int fd, short ev, int ms) { struct pollfd p = { fd, ev, 0 }; return poll(&p, 1, ms) == 1; }
 int HI_GETRANDOMBYTESFROMSERVER(int *Server, int *Port, int *Command, int *TimeOut, int *Bytes, int *Reg)
 {
-    char *host = filename(*Server), port[16];
+    char *host = cstring(*Server), port[16];
     reg_t *c = reg(*Command);
     struct addrinfo hints = { .ai_socktype = SOCK_STREAM }, *ai = NULL;
     unsigned char *t = NULL;
@@ -1130,7 +1131,7 @@ int HI_REGWIPE(int *Reg, int *Mode, int *Clr)
 /* Overwrites the whole file Passes times, then deletes it when Filemode is 1. */
 int HI_SHREDFILE(int *Reg_FileName, int *Filemode, int *Passes, int *Algo, int *Parameter)
 {
-    char *name = filename(*Reg_FileName);
+    char *name = cstring(*Reg_FileName);
     unsigned char t[65536];
     FILE *f = NULL;
     long n = 0, i, k;

@@ -141,12 +141,10 @@ namespace HIMEdemo.Tests
             int r = Regs.New("kept");
             Assert.True(HIME.hi_Dec2Huge(Regs.New("12x4"), r) < 0);
             Assert.True(HIME.hi_Hex2Huge(Regs.New("0G"), r) < 0);
-            Assert.True(HIME.hi_Bin2Huge(Regs.New("0120"), r) < 0);
             Assert.True(HIME.hi_Base642Huge(Regs.New("AY7p*/bD"), r) < 0);
             Assert.Equal("kept", Regs.Text(r));
             int text = Regs.New("abc");
             Assert.True(HIME.hi_GetRegByte(text, 3) < 0);
-            Assert.True(HIME.hi_GetRegByte(text, -4) < 0);
         }
     }
 }

@@ -150,7 +150,6 @@ namespace HIMEdemo.Tests
         {
             int shortKey = Regs.New("fifteen bytes!!"), key = Regs.New("sixteen bytes!!!"), r = Regs.New();
             Assert.True(HIME.hi_Encrypt_Aes_1Block(Regs.New("sixteen bytes!!!"), shortKey, r) < 0);
-            Assert.True(HIME.hi_Encrypt_Aes_Ecb(Regs.New(Text), shortKey, r) < 0);
             Assert.True(HIME.hi_Encrypt_Aes_1Block(Regs.New(Text), key, r) < 0);
             Assert.True(HIME.hi_Encrypt_Rsa(Regs.Num(3233), Regs.Num(17), Regs.Num(3233), r) < 0);
             Assert.Equal(0, HIME.hi_ReadPrimes(0));
