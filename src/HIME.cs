@@ -9,8 +9,6 @@ namespace HIMEdemo
     /// </summary>
     public static class HIME
     {
-
-
         /// <summary>
         /// Every import in this class shares the same attribute set. StdCall must match the
         /// export's calling convention, or the stack is unbalanced after each call. ExactSpelling
@@ -820,8 +818,6 @@ namespace HIMEdemo
             HI_GETREGADD(ref Reg, ref buffer, ref length);
             return buffer;
         }
-
-
         /* This function returns the Byte at index, it supports negative index calculation. */
         public static int hi_GetRegByte(int Reg, int index)
         {
@@ -1282,11 +1278,9 @@ namespace HIMEdemo
         /* This function checks the test vectors for AES (sometimes, this is therefore also know as Rijndael or RinJin). */
         public static int hi_CheckTestVectors_Aes()
         {
-
             // Returns the native self-test result for AES as is. Check it before trusting the
             // encrypt and decrypt calls.
             return HI_CHECKTESTVECTORS_AES();
-
         }
         /* This function checks the test vectors for MD5. */
         public static int hi_CheckTestVectors_Md5()
@@ -1327,6 +1321,5 @@ namespace HIMEdemo
             // class.
             return HI_SETOPTION(ref Option, ref Param);
         }
-
     }
 }
